@@ -1,0 +1,40 @@
+using UnityEngine;
+
+public class CannonController : MonoBehaviour {
+	
+	bool canShoot;
+	public float cannonBallForce;
+	public float repeatShootRate=1f;
+	float shootTimer = 0;
+	public GameObject cannonBallPrefab;
+	public GameObject cannonShootSmokeParticles;
+	public GameObject cannonSound;
+	public Transform cannonBallSpawn;
+	
+	// Use this for initialization
+	void Start () {
+		canShoot = false;
+		shootTimer = repeatShootRate;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+		if(canShoot && shootTimer < 0)
+		{
+			Instantiate(cannonShootSmokeParticles, cannonBallSpawn.position,Quaternion.Euler(cannonBallSpawn.rotation.x + 355,cannonBallSpawn.rotation.y + 270,0));
+			GameObject temp = Instantiate(cannonBallPrefab, cannonBallSpawn.position-new Vector3(-0.5f,0,0), cannonBallSpawn.rotation) as GameObject;
+			temp.GetComponent<Rigidbody2D>().gravityScale = 0.3f;
+			cannonSound.GetComponent<AudioSource>().Play();
+			temp.GetComponent<Rigidbody2D>().AddForce((-Vector3.right + 0.06f * Vector3.up)* cannonBallForce * Time.deltaTime);
+			shootTimer = Random.Range(0.9f,1.1f)*repeatShootRate;
+		}
+		
+		shootTimer -= Time.deltaTime;
+	}
+	
+	public void SetCanShoot(bool canShoot)
+	{
+		this.canShoot=canShoot;
+	}
+}
