@@ -33,7 +33,7 @@ public class CameraMovement : MonoBehaviour {
 		drunkEffectAngles += new Vector4(1.4f,0.9f,1.1f,1f) *Time.deltaTime*0.5f;
 		drunkEffectAngles = new Vector4(drunkEffectAngles.x % (Mathf.PI*2),drunkEffectAngles.y % (Mathf.PI*2),drunkEffectAngles.z % (Mathf.PI*2),drunkEffectAngles.w % (Mathf.PI*2) );
 		
-		Distortion = maxDistortion*Mathf.Max(0,(status.drunkness-80)/100)*5; // LIMITATIONS FOR EFFECT
+		Distortion = maxDistortion*Mathf.Max(0,(status.drunkness-80)/100f)*5; // LIMITATIONS FOR EFFECT
 		
 		drunkEffect = new Vector4(Mathf.Lerp(drunkEffect.x,Distortion.x*Mathf.Sin(drunkEffectAngles.x), 0.01f), Mathf.Lerp(drunkEffect.y,Distortion.y*Mathf.Sin(drunkEffectAngles.y), 0.01f), Mathf.Lerp(drunkEffect.z,Distortion.z*Mathf.Sin(drunkEffectAngles.z), 0.01f), Mathf.Lerp(drunkEffect.w,Distortion.w*Mathf.Sin(drunkEffectAngles.w), 0.01f));
 		
