@@ -42,7 +42,7 @@ namespace UnityEngine
 	public class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component>();
-		internal bool activeSelf = true, keptOnLoad;
+		internal bool selfActive = true, keptOnLoad;
 		public string tag = "Untagged";
 		public int layer;
 		public Transform transform { get; }
@@ -58,12 +58,13 @@ namespace UnityEngine
 
 		internal void Attach(Component c) { c.owner = this; components.Add(c); }
 
-		public bool activeInHierarchy => activeSelf && !destroyed &&
+		public bool activeSelf => selfActive;
+		public bool activeInHierarchy => selfActive && !destroyed &&
 			(transform.parent == null ? Engine.roots.Contains(this) : transform.parent.gameObject.activeInHierarchy);
 
 		public void SetActive(bool value)
 		{
-			activeSelf = value;
+			selfActive = value;
 			if (value && activeInHierarchy) Engine.AwakeTree(this);
 		}
 
@@ -253,7 +254,7 @@ namespace UnityEngine
 
 		static GameObject Copy(GameObject source, Transform parent, Dictionary<Object, Object> map)
 		{
-			GameObject go = new GameObject(source.name) { tag = source.tag, layer = source.layer, activeSelf = source.activeSelf };
+			GameObject go = new GameObject(source.name) { tag = source.tag, layer = source.layer, selfActive = source.selfActive };
 			map[source] = go;
 			map[source.transform] = go.transform;
 			if (parent != null) go.transform.SetParent(parent, false);
@@ -277,7 +278,7 @@ namespace UnityEngine
 			for (Type t = from.GetType(); t != typeof(Component) && t != null; t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsNotSerialized || f.Name == "awoken" || f.Name == "started") continue;
+					if (f.IsDefined(typeof(NonSerializedAttribute)) || f.Name == "awoken" || f.Name == "started") continue;
 					if (!engineType && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
 					f.SetValue(to, Remap(f.GetValue(from), map));
 				}
