@@ -14,6 +14,7 @@ public class Level1Scene
 	public static GameObject Make(string name, GameObject parent, float x, float y, string layer = "Default")
 	{
 		GameObject go = new GameObject(name) { layer = LayerMask.NameToLayer(layer) };
+		if (layer == "Player") go.tag = "Player";
 		if (parent != null) go.transform.SetParent(parent.transform, false);
 		go.transform.localPosition = new Vector3(x, y, 0);
 		return go;
@@ -22,6 +23,19 @@ public class Level1Scene
 	// An inspector field that the script keeps private ([SerializeField]).
 	public static void Set(object target, string field, object value) =>
 		target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(target, value);
+
+	// The music player that the main menu made and keeps through the scene loads.
+	public static MusicPlayer Music()
+	{
+		GameObject music = Make("Music", null, 0, 0);
+		MusicPlayer musicPlayer = music.AddComponent<MusicPlayer>();
+		Set(musicPlayer, "menuMusic", AudioClip.Create("MenuMusic", 44100, 1, 44100, false));
+		Set(musicPlayer, "levelMusics", new System.Collections.Generic.List<AudioClip> {
+			AudioClip.Create("Level1Music", 44100, 1, 44100, false), AudioClip.Create("Level2Music", 44100, 1, 44100, false) });
+		Set(musicPlayer, "musicSource", music.AddComponent<AudioSource>());
+		Set(musicPlayer, "buttonSoundSource", music.AddComponent<AudioSource>());
+		return musicPlayer;
+	}
 
 	public static Sprite Art(string name) => new Sprite { name = name };
 
@@ -81,14 +95,7 @@ public class Level1Scene
 			if (field.FieldType == typeof(GameObject)) field.SetValue(particles, ParticlePrefab(field.Name));
 		particles.myDamageScreenSplash = damageSplash;
 
-		// The music player that the main menu made and kept through the scene loads.
-		GameObject music = Make("Music", null, 0, 0);
-		MusicPlayer musicPlayer = music.AddComponent<MusicPlayer>();
-		Set(musicPlayer, "menuMusic", AudioClip.Create("MenuMusic", 44100, 1, 44100, false));
-		Set(musicPlayer, "levelMusics", new System.Collections.Generic.List<AudioClip> {
-			AudioClip.Create("Level1Music", 44100, 1, 44100, false), AudioClip.Create("Level2Music", 44100, 1, 44100, false) });
-		Set(musicPlayer, "musicSource", music.AddComponent<AudioSource>());
-		Set(musicPlayer, "buttonSoundSource", music.AddComponent<AudioSource>());
+		Music();
 
 		// The rope anchor that the hook places, with its rope.
 		s.ropeAnchorPrefab = Make("RopeAnchor", null, 0, 0, "RopeAnchor");
@@ -113,6 +120,7 @@ public class Level1Scene
 		GameObject colliders = Make("Colliders", s.player, 0, 0, "Player");
 		s.playerCollider = Make("Body", colliders, 0, 0, "Player");
 		s.playerCollider.AddComponent<PolygonCollider2D>();
+		Box<BoxCollider2D>(s.playerCollider, 0.8f, 1.6f);
 		Box<BoxCollider2D>(Make("Dead", colliders, 0, 0, "Player"), 1, 1).enabled = false;
 		CircleCollider2D leftFeet = Box<CircleCollider2D>(Make("LeftFeet", colliders, -0.3f, -0.9f, "Player"), 0.3f, 0.3f);
 		CircleCollider2D rightFeet = Box<CircleCollider2D>(Make("RightFeet", colliders, 0.3f, -0.9f, "Player"), 0.3f, 0.3f);
