@@ -69,5 +69,26 @@ static class Game
 	public static T Field<T>(object target, string name) =>
 		(T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
 
+	public static void Put(object target, string name, object value) =>
+		target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
+
+	// A breakable platform (either kind) on the HookableBreakable layer, with its whole look, two parts and its sound.
+	public static T Platform<T>(float x, float y) where T : MonoBehaviour, new()
+	{
+		GameObject go = Body("Breakable", x, y, "HookableBreakable");
+		go.GetComponent<Rigidbody2D>().isKinematic = true;
+		GameObject part1 = Child("Part1", go, -0.5f), part2 = Child("Part2", go, 0.5f);
+		part1.AddComponent<Rigidbody2D>().isKinematic = true;
+		part2.AddComponent<Rigidbody2D>().isKinematic = true;
+		Audio(go);
+		T script = go.AddComponent<T>();
+		Put(script, "breakablePlatform", Child("Whole", go));
+		Put(script, "brokenPlatformPart1", part1);
+		Put(script, "brokenPlatformPart2", part2);
+		Put(script, "soundEffect", go);
+		if (script is BreakablePlatform) Put(script, "platform", go);
+		return script;
+	}
+
 	public static bool Shown(string path) => GameObject.Find(path).activeSelf;
 }
