@@ -137,6 +137,8 @@ public class HookTests
 		Assert.True(joint.enabled);
 		Assert.Equal(platform.GetComponent<Rigidbody2D>(), joint.connectedBody);
 		Assert.True(hook.line.enabled);
+		Assert.Equal("Line", hook.line.sortingLayerName);
+		Assert.Equal((Vector3)hook.line.GetComponent<RopeRatio>().grapPosition, hook.line.GetPosition(1));
 		Assert.True(platform.health < 100);
 		float length = joint.distance;
 		Host.SetKey(KeyCode.W, true);

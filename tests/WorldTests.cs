@@ -278,6 +278,8 @@ public class WorldTests
 		GameObject rock = Game.Obj("Rock", 0, 0);
 		rock.AddComponent<Zrandom>().zValue = 2;
 		GameObject.Find("Ground").AddComponent<GroundZcoordinates>();
+		GameObject shore = Game.Obj("Shore", 0, 0);
+		shore.tag = "Ground";
 		Game.Obj("Fps", 0, 0).AddComponent<FPSDisplay>();
 		Host.Seconds(1);
 
@@ -290,7 +292,7 @@ public class WorldTests
 		Assert.Equal(1, sea.GetComponent<MeshRenderer>().material.GetTextureOffset("_MainTex").x, 2);
 		Assert.NotEqual(Color.white, glitter.GetComponent<SpriteRenderer>().color);
 		Assert.Equal(new[] { 3f, -0.2f, 2f }, new[] { back.transform.position.z, ground.transform.position.z, rock.transform.position.z });
-		Assert.Equal(0, GameObject.Find("Ground").transform.position.z);
+		Assert.Equal(new[] { 0f, -0.0002f }, new[] { GameObject.Find("Ground").transform.position.z, shore.transform.position.z });
 		Assert.Contains(Host.Labels, l => l.Key.EndsWith(" ms (50 fps)"));
 	}
 }
