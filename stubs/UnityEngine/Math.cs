@@ -44,7 +44,6 @@ namespace UnityEngine
 		public static Vector3 zero => new Vector3(0, 0, 0);
 		public static Vector3 one => new Vector3(1, 1, 1);
 		public static Vector3 up => new Vector3(0, 1, 0);
-		public static Vector3 down => new Vector3(0, -1, 0);
 		public static Vector3 left => new Vector3(-1, 0, 0);
 		public static Vector3 right => new Vector3(1, 0, 0);
 		public static Vector3 forward => new Vector3(0, 0, 1);
@@ -171,7 +170,6 @@ namespace UnityEngine
 		public static Color green => new Color(0, 1, 0);
 		public static Color yellow => new Color(1, 0.92156863f, 0.015686275f);
 		public static Color white => new Color(1, 1, 1);
-		public static Color black => new Color(0, 0, 0);
 		public static Color cyan => new Color(0, 1, 1);
 		public static Color Lerp(Color x, Color y, float t)
 		{

@@ -47,7 +47,6 @@ namespace UnityEngine
 		public int layer;
 		public Transform transform { get; }
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -177,7 +176,6 @@ namespace UnityEngine
 		}
 
 		public Transform root => parentTransform == null ? this : parentTransform.root;
-		public int childCount => children.Count;
 		public Transform GetChild(int index) => children[index];
 
 		public Vector3 position

@@ -141,11 +141,11 @@ namespace UnityEngine
 		public static void DrawWireSphere(Vector3 center, float radius) { }
 	}
 
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight }
+	public enum TextAnchor { UpperCenter, UpperRight }
 
 	public class GUIStyleState
 	{
-		public Color textColor = Color.black;
+		public Color textColor = new Color(0, 0, 0);
 	}
 
 	public class GUIStyle
