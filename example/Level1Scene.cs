@@ -55,10 +55,9 @@ public class Level1Scene
 		return Host.Prefab(go);
 	}
 
-	public static T Box<T>(GameObject go, float width, float height, bool trigger = false) where T : Collider2D, new()
+	public static T Box<T>(GameObject go, float width, float height) where T : Collider2D, new()
 	{
 		T col = go.AddComponent<T>();
-		col.isTrigger = trigger;
 		if (col is BoxCollider2D box) box.size = new Vector2(width, height);
 		if (col is CircleCollider2D circle) circle.radius = width / 2;
 		return col;
@@ -209,20 +208,20 @@ public class Level1Scene
 		s.rum.AddComponent<SpriteRenderer>().sprite = Art("rum");
 		GameObject pickUp = Make("PickUp", s.rum, 0, 0);
 		pickUp.tag = "PickUp";
-		Box<CircleCollider2D>(pickUp, 1, 1, true);
+		Box<CircleCollider2D>(pickUp, 1, 1);
 
 		s.secret = Make("Secret", null, 6, 1);
 		s.secret.AddComponent<SpriteRenderer>().sprite = Art("secret");
-		Box<CircleCollider2D>(s.secret, 1, 1, true);
+		Box<CircleCollider2D>(s.secret, 1, 1);
 		s.secret.AddComponent<SecretController>().secretNumberInXML = 1;
 
 		s.spikes = Make("Spikes", null, 10, 0.5f);
 		s.spikes.tag = "Harmful";
-		Box<BoxCollider2D>(s.spikes, 2, 1, true);
+		Box<BoxCollider2D>(s.spikes, 2, 1);
 
 		s.lava = Make("Lava", null, 14, -0.5f);
 		s.lava.tag = "Deadly";
-		Box<BoxCollider2D>(s.lava, 4, 1, true);
+		Box<BoxCollider2D>(s.lava, 4, 1);
 		return s;
 	}
 

@@ -50,7 +50,7 @@ public static class Program
 
 		// 3. Rum, spikes, secret.
 		int drunk = s.status.drunkness;
-		s.player.SendMessage("OnTriggerEnter2D", s.rum.transform.GetChild(0).GetComponent<Collider2D>());
+		s.player.SendMessage("OnTriggerEnter2D", s.rum.transform.FindChild("PickUp").GetComponent<Collider2D>());
 		Host.Frame();
 		Say("3. pick up the rum", $"drunkness {drunk} -> {s.status.drunkness}, rum gone {!Shown("Rum")}");
 		drunk = s.status.drunkness;

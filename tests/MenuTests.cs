@@ -24,7 +24,7 @@ public class MenuTests
 		Level1Scene s = Game.Level();
 		Assert.Equal(new[] { 1, 2 }, s.levelStatus.currentLevelSecrets.ConvertAll(x => x.number));
 		GameObject other = Game.Obj("Secret2", 30, 1);
-		Level1Scene.Box<CircleCollider2D>(other, 1, 1, true);
+		Level1Scene.Box<CircleCollider2D>(other, 1, 1);
 		other.AddComponent<SecretController>().secretNumberInXML = 2;
 		SecretRotate rotate = other.AddComponent<SecretRotate>();
 		rotate.rotationTarget = other;

@@ -204,7 +204,7 @@ public class PlayerTests
 	public void HazardsAndPickupsChangeDrunkness()
 	{
 		Level1Scene s = Game.Level();
-		Game.Trigger(s.player, s.rum.transform.GetChild(0).gameObject);
+		Game.Trigger(s.player, s.rum.transform.FindChild("PickUp").gameObject);
 		Host.Frame();
 		Assert.Equal(60, s.status.drunkness);
 		Assert.Null(GameObject.Find("Rum"));
@@ -239,7 +239,7 @@ public class PlayerTests
 		Assert.Equal(1, Game.Count("lavaDeathParticles(Clone)"));
 		GameObject rum = Game.Child("PickUp", Game.Obj("Rum", 2, 1));
 		rum.tag = "PickUp";
-		Level1Scene.Box<CircleCollider2D>(rum, 1, 1, true);
+		Level1Scene.Box<CircleCollider2D>(rum, 1, 1);
 		Game.Trigger(s.player, rum);
 		Assert.Equal(0, s.status.drunkness);
 	}

@@ -30,7 +30,6 @@ namespace UnityEngine
 
 	public class Collider2D : Behaviour
 	{
-		public bool isTrigger;
 		public Vector2 offset;
 
 		// Distance along the (unit) ray to this collider's edge, and the normal there; a ray starting inside hits at once.
@@ -205,9 +204,7 @@ namespace UnityEngine
 		public float emissionRate = 10;
 		public float duration = 1;
 		[NonSerialized] float startTime = Time.time;
-		[NonSerialized] bool stopped;
-		public void Stop() => stopped = true;
-		public bool IsAlive() => !stopped && Time.time < startTime + duration;
+		public bool IsAlive() => Time.time < startTime + duration;
 	}
 
 	public class Camera : Behaviour

@@ -119,7 +119,7 @@ namespace UnityEngine
 		internal GameObject owner;
 		public GameObject gameObject => owner;
 		public Transform transform => owner?.transform;
-		public string tag { get => owner.tag; set => owner.tag = value; }
+		public string tag => owner.tag;
 		public override string name { get => owner != null ? owner.name : base.name; set { if (owner != null) owner.name = value; else base.name = value; } }
 		public T GetComponent<T>() where T : class => owner.GetComponent<T>();
 	}
@@ -176,7 +176,6 @@ namespace UnityEngine
 		}
 
 		public Transform root => parentTransform == null ? this : parentTransform.root;
-		public Transform GetChild(int index) => children[index];
 
 		public Vector3 position
 		{

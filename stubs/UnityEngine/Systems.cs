@@ -16,7 +16,7 @@ namespace UnityEngine
 
 	public static class Physics2D
 	{
-		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = ~4)
+		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
 		{
 			Vector2 dir = direction.normalized;
 			RaycastHit2D best = new RaycastHit2D { distance = float.PositiveInfinity };
