@@ -169,6 +169,10 @@ public class MenuTests
 		AudioSource sfx = Game.Audio(Game.Obj("Sfx", 0, 0));
 		sfx.volume = 0.8f;
 		sfx.gameObject.AddComponent<SoundVolumeUpdater>();
+		for (int i = 0; i < 5; i++)
+			Host.Frame();
+		Assert.Equal(0.4f, sfx.volume, 4);
+		sl.SetSoundVolume(0.25f);
 		Host.Frame();
 		Assert.Equal(0.2f, sfx.volume, 4);
 	}

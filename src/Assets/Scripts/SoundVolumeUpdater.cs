@@ -3,14 +3,16 @@ using UnityEngine;
 public class SoundVolumeUpdater : MonoBehaviour
 {
     private SavingAndLoading sl = new SavingAndLoading();
+    private float ownVolume;
 
     private void Awake()
     {
-        GetComponent<AudioSource>().volume = GetComponent<AudioSource>().volume * sl.GetSoundVolume();
+        ownVolume = GetComponent<AudioSource>().volume;
+        GetComponent<AudioSource>().volume = ownVolume * sl.GetSoundVolume();
     }
 
     void Update()
     {
-        GetComponent<AudioSource>().volume = GetComponent<AudioSource>().volume * sl.GetSoundVolume();
+        GetComponent<AudioSource>().volume = ownVolume * sl.GetSoundVolume();
     }
 }
