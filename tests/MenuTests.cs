@@ -150,6 +150,8 @@ public class MenuTests
 
 		MusicPlayer.ChangeLevelMusic("Level1Music");
 		Assert.Equal("Level1Music", source.clip.name);
+		MusicPlayer.PlayMenuMusic();
+		Assert.Equal("MenuMusic", source.clip.name);
 		MusicPlayer.PlayGameMusic();
 		Assert.Equal("Level2Music", source.clip.name);
 		MusicPlayer.StopGameMusic();

@@ -233,6 +233,7 @@ public class PlayerTests
 		Assert.Equal(before - 7, s.status.drunkness);
 
 		Host.Seconds(1.1f);
+		Game.Trigger(s.player, s.spikes);
 		Game.Trigger(s.player, s.lava);
 		Assert.True(s.status.dead);
 		Assert.Equal(0, s.status.drunkness);

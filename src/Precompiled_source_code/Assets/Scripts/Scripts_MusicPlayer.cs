@@ -22,7 +22,7 @@ public class MusicPlayer : MonoBehaviour {
 			menuMusicPlaying = false;
 			DontDestroyOnLoad (this);
 		}	else{
-			Destroy (this);
+			Destroy (gameObject);
 			return;
 		} 	
 	}
@@ -101,6 +101,8 @@ public class MusicPlayer : MonoBehaviour {
 					instance.musicSource.Stop ();
 					instance.musicSource.clip = clip;
 					instance.musicSource.Play ();
+
+					menuMusicPlaying = false;
 				} else {
 					Debug.Log ("Cannot find current levelmusic from levelMusic array. Check Music-prefab and levels.xml.");
 				}

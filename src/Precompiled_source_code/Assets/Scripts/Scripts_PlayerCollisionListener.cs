@@ -50,7 +50,7 @@ public class PlayerCollisionListener : MonoBehaviour {
 			effects.GetComponent<ParticleEffectsController> ().ShowRumCollectedParticles (effectSpawn.position);
 			effects.GetComponent<SoundEffectController> ().PlayRumCollectedSound (effectSpawn.position);
 		}
-		if (col.tag == "Deadly" && harmfulTimer >= takeHarmfulDamageEverySec && !playerStatus.dead) {
+		if (col.tag == "Deadly" && !playerStatus.dead) {
 			gameObject.GetComponent<PlayerStatus> ().ReduceDrunknessByAmount (100);
 			effects.GetComponent<ParticleEffectsController> ().ShowLavaDeathParticles (effectSpawn.position);
 			effects.GetComponent<SoundEffectController> ().PlayPlayerDamagedSound (effectSpawn.position);
@@ -86,7 +86,7 @@ public class PlayerCollisionListener : MonoBehaviour {
 			}
 
 		}
-		if (col.gameObject.tag == "Deadly" && harmfulTimer >= takeHarmfulDamageEverySec && !playerStatus.dead) {
+		if (col.gameObject.tag == "Deadly" && !playerStatus.dead) {
 			gameObject.GetComponent<PlayerStatus> ().ReduceDrunknessByAmount (100);
 			effects.GetComponent<ParticleEffectsController> ().ShowPlayerDamagedParticles (col.transform.position);
 			effects.GetComponent<SoundEffectController> ().PlayPlayerDamagedSound (effectSpawn.position);
