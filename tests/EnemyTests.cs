@@ -41,14 +41,14 @@ public class EnemyTests
 		Game.Trigger(reach, s.playerCollider);
 		Game.Frame(enemy, "SkeletonAttack_11");
 		Host.Frame(3);
-		Assert.InRange(s.status.drunkness, 39, 42);
+		Assert.InRange(s.status.drunkness, 38, 42);
 		Assert.True(skeleton.hitSound.GetComponent<AudioSource>().isPlaying);
 		int hit = s.status.drunkness;
 		Game.Frame(enemy, "SkeletonAttack_12");
 		Host.Frame();
 		Game.Frame(enemy, "SkeletonAttack_11");
 		Host.Frame();
-		Assert.InRange(s.status.drunkness, hit - 11, hit - 8);
+		Assert.InRange(s.status.drunkness, hit - 12, hit - 8);
 
 		Host.Seconds(0.5f);
 		Game.Hit(enemy, Game.Body("Rock", 4, 1), 20);
@@ -70,7 +70,7 @@ public class EnemyTests
 		Game.Frame(enemy, "SkeletonDeath_17");
 		Host.Seconds(1);
 		Assert.True(enemy.GetComponent<SpriteRenderer>().material.color.a < 1);
-		Host.Seconds(5);
+		Host.Seconds(21);
 		Assert.Null(GameObject.Find("Skeleton"));
 	}
 
@@ -106,6 +106,7 @@ public class EnemyTests
 		Assert.False(enemy.GetComponent<Animator>().GetBool("Attacking"));
 
 		Host.Seconds(0.5f);
+		Game.Hit(enemy, Game.Obj("Wall", -6, 1), 20);
 		Game.Hit(enemy, Game.Body("Rock", -4, 1), 20);
 		Assert.Equal(100 - (400 - 170) / 12, gorilla.health);
 		gorilla.health = 0;
@@ -114,7 +115,9 @@ public class EnemyTests
 		Assert.False(gorilla.gorillaSound.activeSelf);
 		Assert.False(gorilla.small1.enabled);
 		Game.Frame(enemy, "Gorilladeath_19");
-		Host.Seconds(6);
+		Host.Seconds(1.1f);
+		Assert.InRange(enemy.GetComponent<SpriteRenderer>().material.color.a, 0.94f, 0.97f);
+		Host.Seconds(20);
 		Assert.Null(GameObject.Find("Gorilla"));
 	}
 
@@ -149,6 +152,10 @@ public class EnemyTests
 			Host.Frame();
 			Assert.NotNull(GameObject.Find("Ammo" + i + "(Clone)"));
 		}
+		Vector2 fifth = GameObject.Find("Ammo5(Clone)").GetComponent<Rigidbody2D>().velocity;
+		Vector3 from = thrower.ammoSpawn.transform.position, to = s.player.transform.position;
+		float t = (to.x - from.x) / fifth.x;
+		Assert.Equal(to.y, from.y + fifth.y * t - 0.5f * 9.81f * t * t, 2);
 		Assert.True(enemy.GetComponent<Animator>().GetBool("Dead"));
 		Assert.Equal(0, thrower.health);
 		Assert.Equal(1, Game.Count("ThrowerDeath(Clone)"));
@@ -164,6 +171,7 @@ public class EnemyTests
 		thrower.healthBar = HealthBar();
 		thrower.hitDamageSound = Level1Scene.SoundPrefab("ThrowerHurt");
 		Host.Seconds(0.6f);
+		Game.Hit(enemy, Game.Obj("Wall", 31, 1), 20);
 		Game.Hit(enemy, Game.Body("Rock", 29, 1), 20);
 		Assert.Equal(60 - (400 - 140) / 9, thrower.health);
 		Host.Seconds(0.6f);

@@ -63,7 +63,7 @@ public class ThrowSkeletonController : MonoBehaviour
     void Update()
     {
         if (health <= 0) { health = 0; }
-        healthBar.transform.localScale = new Vector3(Mathf.Max(0, (((float)health) / 100) * 2), 0.15f, 1);
+        healthBar.transform.localScale = new Vector3(Mathf.Max(0, (((float)health) / maxHealth) * 2), 0.15f, 1);
         healthSprite.color = health > 0.5 * maxHealth ? new Vector4(Mathf.Min(1, (maxHealth - health) / (maxHealth / 2)), 1, 0, 1) : new Vector4(1, Mathf.Max(0, health / (maxHealth / 2)), 0, 1);
 
         eyeAngle += 0.35f * 10 * Mathf.PI * Time.deltaTime;
@@ -173,7 +173,7 @@ public class ThrowSkeletonController : MonoBehaviour
                     Mathf.Pow(player.transform.position.x - ammoSpawn.transform.position.x, 2) +
                     Mathf.Pow(player.transform.position.y - ammoSpawn.transform.position.y, 2)) / throwVelocityMagnitude);
             throwVelocity = new Vector2((player.transform.position.x - ammoSpawn.transform.position.x) / timeToTravel,
-                (player.transform.position.y - ammoSpawn.transform.position.y) / timeToTravel - 0.5f * gravConstant * Mathf.Pow(timeToTravel, 2));
+                (player.transform.position.y - ammoSpawn.transform.position.y) / timeToTravel - 0.5f * gravConstant * timeToTravel);
 
 
             GameObject thrown = Instantiate(ammoStage5, ammoSpawn.transform.position, ammoSpawn.transform.rotation) as GameObject;
@@ -209,7 +209,7 @@ public class ThrowSkeletonController : MonoBehaviour
             collider.offset = currentColliderOffset;
 
 
-            if (spriteRenderer.sprite.name == "SkeletonThrowingDeath_24")
+            if (spriteRenderer.sprite.name == "SkeletonThrowingDeath_24" && !IsInvoking("StartDestroying") && !IsInvoking("FadeAndDestroyObject"))
             {
                 Invoke("StartDestroying", destroyAfterSeconds);
             }
@@ -245,6 +245,7 @@ public class ThrowSkeletonController : MonoBehaviour
 
     void OnCollisionEnter2D(Collision2D col)
     {
+        if (col.gameObject.GetComponent<Rigidbody2D>() == null) return;
         float impactPower = col.relativeVelocity.magnitude * col.gameObject.GetComponent<Rigidbody2D>().mass * Mathf.Pow(col.relativeVelocity.magnitude, 1);
         if (impactPower > 140 && hurtCooldownTimer < 0)
         {

@@ -47,7 +47,7 @@ public class WalkingGorillaController : MonoBehaviour
     void Update()
     {
         if (health <= 0) { health = 0; }
-        healthBar.transform.localScale = new Vector3(Mathf.Max(0, (((float)health) / 100) * 2), 0.15f, 1);
+        healthBar.transform.localScale = new Vector3(Mathf.Max(0, (((float)health) / maxHealth) * 2), 0.15f, 1);
         healthSprite.color = health > 0.5 * maxHealth ? new Vector4(Mathf.Min(1, (maxHealth - health) / (maxHealth / 2)), 1, 0, 1) : new Vector4(1, Mathf.Max(0, health / (maxHealth / 2)), 0, 1);
         if (health <= 0 && !deathStarted)
         {
@@ -85,7 +85,7 @@ public class WalkingGorillaController : MonoBehaviour
             small2.enabled = false;
         }
 
-        if (spriteRenderer.sprite.name == "Gorilladeath_19")
+        if (spriteRenderer.sprite.name == "Gorilladeath_19" && !IsInvoking("StartDestroying") && !IsInvoking("FadeAndDestroyObject"))
         {
             Invoke("StartDestroying", destroyAfterSeconds);
         }
@@ -109,7 +109,7 @@ public class WalkingGorillaController : MonoBehaviour
                 {
                     if (spriteRenderer.sprite.name == "Gorillapunch_16" && hitted == false)
                     {
-                        GameObject.Find("Essentials/Player/Player body").GetComponent<PlayerStatus>().ReduceDrunknessByAmount((int)(damagePerHit * Random.Range(0.8f, 1.2f)));
+                        GameObject.Find("Essentials/Player/Player body").GetComponent<PlayerStatus>().ReduceDrunknessByAmount(Mathf.RoundToInt(damagePerHit * Random.Range(0.8f, 1.2f)));
                         hitted = true;
                     }
                     else if (spriteRenderer.sprite.name == "Gorillapunch_17" && hitted == true) { hitted = false; }
@@ -132,7 +132,7 @@ public class WalkingGorillaController : MonoBehaviour
                 {
                     if (spriteRenderer.sprite.name == "Gorillapunch_16" && hitted == false)
                     {
-                        GameObject.Find("Essentials/Player/Player body").GetComponent<PlayerStatus>().ReduceDrunknessByAmount((int)(damagePerHit * Random.Range(0.8f, 1.2f)));
+                        GameObject.Find("Essentials/Player/Player body").GetComponent<PlayerStatus>().ReduceDrunknessByAmount(Mathf.RoundToInt(damagePerHit * Random.Range(0.8f, 1.2f)));
                         hitted = true;
                     }
                     else if (spriteRenderer.sprite.name == "Gorillapunch_17" && hitted == true) { hitted = false; }
@@ -179,6 +179,7 @@ public class WalkingGorillaController : MonoBehaviour
 
     void OnCollisionEnter2D(Collision2D col)
     {
+        if (col.gameObject.GetComponent<Rigidbody2D>() == null) return;
         float impactPower = col.relativeVelocity.magnitude * col.gameObject.GetComponent<Rigidbody2D>().mass * Mathf.Pow(col.relativeVelocity.magnitude, 1);
         if (impactPower > 170 && hurtCooldownTimer < 0)
         {

@@ -136,6 +136,7 @@ namespace UnityEngine
 		public void Invoke(string methodName, float time) => Engine.invokes.Add(new Engine.Invocation(this, methodName, Time.time + time, -1));
 		public void InvokeRepeating(string methodName, float time, float repeatRate) =>
 			Engine.invokes.Add(new Engine.Invocation(this, methodName, Time.time + time, repeatRate));
+		public bool IsInvoking(string methodName) => Engine.invokes.Exists(i => i.target == this && i.method == methodName);
 	}
 
 	public class Transform : Component

@@ -35,7 +35,7 @@ public class ThrowMonkeyController : MonoBehaviour
         {
             GameObject clone;
             clone = Instantiate(ammo, ammoSpawn.transform.position, ammoSpawn.transform.rotation) as GameObject;
-            clone.GetComponent<Rigidbody2D>().AddForce(Vector3.left * throwForce * Time.deltaTime);
+            clone.GetComponent<Rigidbody2D>().AddForce(Vector3.left * throwForce * Time.fixedDeltaTime);
             rockShot = true;
         }
 

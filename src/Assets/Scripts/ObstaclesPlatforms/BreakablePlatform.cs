@@ -43,11 +43,11 @@ public class BreakablePlatform : MonoBehaviour {
 			brokenPlatformPart1.SetActive(true);
 			brokenPlatformPart2.SetActive(true);
 			brokenPlatformPart1.GetComponent<Rigidbody2D>().isKinematic = false;
-			brokenPlatformPart1.GetComponent<Rigidbody2D>().AddTorque(-brokenPlatformTorque * Time.deltaTime);
-			brokenPlatformPart1.GetComponent<Rigidbody2D>().AddForce(Vector2.left * brokenPlatformForce * Time.deltaTime );
+			brokenPlatformPart1.GetComponent<Rigidbody2D>().AddTorque(-brokenPlatformTorque * Time.fixedDeltaTime);
+			brokenPlatformPart1.GetComponent<Rigidbody2D>().AddForce(Vector2.left * brokenPlatformForce * Time.fixedDeltaTime );
 			brokenPlatformPart2.GetComponent<Rigidbody2D>().isKinematic = false;
-			brokenPlatformPart2.GetComponent<Rigidbody2D>().AddTorque(brokenPlatformTorque * Time.deltaTime); 
-			brokenPlatformPart2.GetComponent<Rigidbody2D>().AddForce(Vector2.right * brokenPlatformForce * Time.deltaTime );
+			brokenPlatformPart2.GetComponent<Rigidbody2D>().AddTorque(brokenPlatformTorque * Time.fixedDeltaTime); 
+			brokenPlatformPart2.GetComponent<Rigidbody2D>().AddForce(Vector2.right * brokenPlatformForce * Time.fixedDeltaTime );
 			broken = true;
 			Destroy(platform,2);
 		}

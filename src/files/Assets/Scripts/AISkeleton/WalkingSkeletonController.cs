@@ -84,7 +84,7 @@ public class WalkingSkeletonController : MonoBehaviour
 			health = 0;
 		}
 		//Update the healthybattybarbar
-		healthBar.transform.localScale = new Vector3(Mathf.Max(0,(float)health/100*2),0.15f, 1f);
+		healthBar.transform.localScale = new Vector3(Mathf.Max(0,(float)health/maxHealth*2),0.15f, 1f);
 		healthSprite.color = health > 0.5f * maxHealth ? new Vector4 (Mathf.Min(1,(maxHealth - health)/(maxHealth/2)), 1, 0, 1) : new Vector4 (1, Mathf.Max(0,(float)health/(maxHealth/2)), 0, 1);
 		
 		//If the skellie just died
@@ -121,7 +121,7 @@ public class WalkingSkeletonController : MonoBehaviour
 
 		}
 		//Begin the destroying of skellie!
-		if (spriteRenderer.sprite.name == "SkeletonDeath_17") {
+		if (spriteRenderer.sprite.name == "SkeletonDeath_17" && !IsInvoking("StartDestroying") && !IsInvoking("FadeAndDestroyObject")) {
 			Invoke ("StartDestroying", destroyAfterSeconds);
 		}
 		//Raycast followRange units right and left
@@ -157,7 +157,7 @@ public class WalkingSkeletonController : MonoBehaviour
 					//If the skell is inthehitsthepose and the player wasnt already hit
 					if (spriteRenderer.sprite.name == "SkeletonAttack_11" && !hitted) {
 						//Reducealldegreesofdrunkness
-						GameObject.Find("Essentials/Player/Player body").GetComponent<PlayerStatus>().ReduceDrunknessByAmount((int)((float)damagePerHit*UnityEngine.Random.Range(0.8f,1.2f))); 
+						GameObject.Find("Essentials/Player/Player body").GetComponent<PlayerStatus>().ReduceDrunknessByAmount(Mathf.RoundToInt((float)damagePerHit*UnityEngine.Random.Range(0.8f,1.2f))); 
 						hitted = true;
 					//Else if the skell is leaving the thehitsthespot and the player wasnt already hit
 					} else if (spriteRenderer.sprite.name == "SkeletonAttack_12" && hitted) {
@@ -188,7 +188,7 @@ public class WalkingSkeletonController : MonoBehaviour
 					//And hasnt been given out to all noobs
 					if (spriteRenderer.sprite.name == "SkeletonAttack_11" && !hitted) {
 						//Noobie get punished
-						GameObject.Find("Essentials/Player/Player body").GetComponent<PlayerStatus>().ReduceDrunknessByAmount((int)((float)damagePerHit*UnityEngine.Random.Range(0.8f,1.2f)));
+						GameObject.Find("Essentials/Player/Player body").GetComponent<PlayerStatus>().ReduceDrunknessByAmount(Mathf.RoundToInt((float)damagePerHit*UnityEngine.Random.Range(0.8f,1.2f)));
 						hitted = true;
 						//Exits endpoint
 					} else if (spriteRenderer.sprite.name == "SkeletonAttack_12" && hitted) {
@@ -244,6 +244,8 @@ public class WalkingSkeletonController : MonoBehaviour
 	//When hit by objecto
 	void OnCollisionEnter2D(Collision2D col)
 	{
+		//No force from a collider without a body, such as the ground
+		if (col.gameObject.GetComponent<Rigidbody2D> () == null) return;
 		//Calculate the force of collision
 		float force = Mathf.Pow(col.relativeVelocity.magnitude,2f)*col.gameObject.GetComponent<Rigidbody2D> ().mass;
 		//If enough to hurt a skelly
