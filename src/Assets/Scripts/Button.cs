@@ -35,7 +35,7 @@ public class Button : MonoBehaviour
     {
         if (soundTimer < 0)
         {
-            GameObject buttonSfx = Instantiate(ButtonSound, transform.position, Quaternion.identity) as GameObject;
+            Instantiate(ButtonSound, transform.position, Quaternion.identity);
             soundTimer = 0.6f;
         }
     }

@@ -32,7 +32,7 @@ public class ObjectAudioSource : MonoBehaviour {
 		if (bumpSoundCooldownTimer <0 && currentCollisionVelocityMagnitude > velocityLimits.x ) {
 			bumpSoundCooldownTimer = bumpSoundCooldown;
 
-			GameObject sound = Instantiate(audioObject, transform.position, Quaternion.identity) as GameObject ;
+			GameObject sound = Instantiate(audioObject, transform.position, Quaternion.identity);
 			sound.GetComponent<AudioSource> ().volume = Mathf.Clamp(volumeLimits.x + (volumeLimits.y -volumeLimits.x)  *   ((currentCollisionVelocityMagnitude - velocityLimits.x) / (velocityLimits.y - velocityLimits.x)), volumeLimits.x, volumeLimits.y);
 
 			sound.GetComponent<AudioSource> ().pitch = Mathf.Clamp(Random.Range(0.96f,1.04f) * Mathf.Pow (pitchLimitsMultiplier, Mathf.Log10(massPitchLimitHigh/objectMass)), 1f/pitchLimitsMultiplier, pitchLimitsMultiplier);

@@ -33,8 +33,7 @@ public class ThrowMonkeyController : MonoBehaviour
 
         if (spriteRenderer.sprite.name == "monkeythrow_12" && !rockShot)
         {
-            GameObject clone;
-            clone = Instantiate(ammo, ammoSpawn.transform.position, ammoSpawn.transform.rotation) as GameObject;
+            GameObject clone = Instantiate(ammo, ammoSpawn.transform.position, ammoSpawn.transform.rotation);
             clone.GetComponent<Rigidbody2D>().AddForce(Vector3.left * throwForce * Time.fixedDeltaTime);
             rockShot = true;
         }

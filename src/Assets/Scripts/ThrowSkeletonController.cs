@@ -63,7 +63,7 @@ public class ThrowSkeletonController : MonoBehaviour
     void Update()
     {
         if (health <= 0) { health = 0; }
-        healthBar.transform.localScale = new Vector3(Mathf.Max(0, (((float)health) / maxHealth) * 2), 0.15f, 1);
+        healthBar.transform.localScale = new Vector3(Mathf.Max(0, (health / maxHealth) * 2), 0.15f, 1);
         healthSprite.color = health > 0.5 * maxHealth ? new Vector4(Mathf.Min(1, (maxHealth - health) / (maxHealth / 2)), 1, 0, 1) : new Vector4(1, Mathf.Max(0, health / (maxHealth / 2)), 0, 1);
 
         eyeAngle += 0.35f * 10 * Mathf.PI * Time.deltaTime;
@@ -87,7 +87,7 @@ public class ThrowSkeletonController : MonoBehaviour
         #region Animacion
         if (spriteRenderer.sprite.name == "SkeletonThrowThrow1_16" && throwingStage == 1)
         {
-            targetDirectionRight = player.transform.position.x > ammoSpawn.transform.position.x ? true : false;
+            targetDirectionRight = player.transform.position.x > ammoSpawn.transform.position.x;
 
             timeToTravel = (Mathf.Sqrt(
                     Mathf.Pow(player.transform.position.x - ammoSpawn.transform.position.x, 2) +
@@ -96,7 +96,7 @@ public class ThrowSkeletonController : MonoBehaviour
                 (player.transform.position.y - ammoSpawn.transform.position.y) / timeToTravel - 0.5f * gravConstant * timeToTravel);
 
 
-            GameObject thrown = Instantiate(ammoStage1, ammoSpawn.transform.position, ammoSpawn.transform.rotation) as GameObject;
+            GameObject thrown = Instantiate(ammoStage1, ammoSpawn.transform.position, ammoSpawn.transform.rotation);
             thrown.GetComponent<Rigidbody2D>().angularVelocity = (targetDirectionRight ? -800 : 800) * Random.value;
             thrown.GetComponent<Rigidbody2D>().velocity = throwVelocity;
 
@@ -107,7 +107,7 @@ public class ThrowSkeletonController : MonoBehaviour
         }
         if (spriteRenderer.sprite.name == "SkeletonThrowThrow2_16" && throwingStage == 2)
         {
-            targetDirectionRight = player.transform.position.x > ammoSpawn.transform.position.x ? true : false;
+            targetDirectionRight = player.transform.position.x > ammoSpawn.transform.position.x;
 
             timeToTravel = (Mathf.Sqrt(
                     Mathf.Pow(player.transform.position.x - ammoSpawn.transform.position.x, 2) +
@@ -116,7 +116,7 @@ public class ThrowSkeletonController : MonoBehaviour
                 (player.transform.position.y - ammoSpawn.transform.position.y) / timeToTravel - 0.5f * gravConstant * timeToTravel);
 
 
-            GameObject thrown = Instantiate(ammoStage2, ammoSpawn.transform.position, ammoSpawn.transform.rotation) as GameObject;
+            GameObject thrown = Instantiate(ammoStage2, ammoSpawn.transform.position, ammoSpawn.transform.rotation);
             thrown.GetComponent<Rigidbody2D>().angularVelocity = (targetDirectionRight ? -1000 : 1000) * Random.value;
             thrown.GetComponent<Rigidbody2D>().velocity = throwVelocity;
 
@@ -127,7 +127,7 @@ public class ThrowSkeletonController : MonoBehaviour
         }
         if (spriteRenderer.sprite.name == "SkeletonThrowThrow3_16" && throwingStage == 3)
         {
-            targetDirectionRight = player.transform.position.x > ammoSpawn.transform.position.x ? true : false;
+            targetDirectionRight = player.transform.position.x > ammoSpawn.transform.position.x;
 
             timeToTravel = (Mathf.Sqrt(
                     Mathf.Pow(player.transform.position.x - ammoSpawn.transform.position.x, 2) +
@@ -136,7 +136,7 @@ public class ThrowSkeletonController : MonoBehaviour
                 (player.transform.position.y - ammoSpawn.transform.position.y) / timeToTravel - 0.5f * gravConstant * timeToTravel);
 
 
-            GameObject thrown = Instantiate(ammoStage3, ammoSpawn.transform.position, ammoSpawn.transform.rotation) as GameObject;
+            GameObject thrown = Instantiate(ammoStage3, ammoSpawn.transform.position, ammoSpawn.transform.rotation);
             thrown.GetComponent<Rigidbody2D>().angularVelocity = (targetDirectionRight ? -600 : 600) * Random.value;
             thrown.GetComponent<Rigidbody2D>().velocity = throwVelocity;
 
@@ -147,7 +147,7 @@ public class ThrowSkeletonController : MonoBehaviour
         }
         if (spriteRenderer.sprite.name == "SkeletonThrowThrow4_16" && throwingStage == 4)
         {
-            targetDirectionRight = player.transform.position.x > ammoSpawn.transform.position.x ? true : false;
+            targetDirectionRight = player.transform.position.x > ammoSpawn.transform.position.x;
 
             timeToTravel = (Mathf.Sqrt(
                     Mathf.Pow(player.transform.position.x - ammoSpawn.transform.position.x, 2) +
@@ -156,7 +156,7 @@ public class ThrowSkeletonController : MonoBehaviour
                 (player.transform.position.y - ammoSpawn.transform.position.y) / timeToTravel - 0.5f * gravConstant * timeToTravel);
 
 
-            GameObject thrown = Instantiate(ammoStage4, ammoSpawn.transform.position, ammoSpawn.transform.rotation) as GameObject;
+            GameObject thrown = Instantiate(ammoStage4, ammoSpawn.transform.position, ammoSpawn.transform.rotation);
             thrown.GetComponent<Rigidbody2D>().angularVelocity = (targetDirectionRight ? -800 : 800) * Random.value;
             thrown.GetComponent<Rigidbody2D>().velocity = throwVelocity;
 
@@ -167,7 +167,7 @@ public class ThrowSkeletonController : MonoBehaviour
         }
         if (spriteRenderer.sprite.name == "SkeletonThrowThrow5_16" && throwingStage == 5)
         {
-            targetDirectionRight = player.transform.position.x > ammoSpawn.transform.position.x ? true : false;
+            targetDirectionRight = player.transform.position.x > ammoSpawn.transform.position.x;
 
             timeToTravel = (Mathf.Sqrt(
                     Mathf.Pow(player.transform.position.x - ammoSpawn.transform.position.x, 2) +
@@ -176,7 +176,7 @@ public class ThrowSkeletonController : MonoBehaviour
                 (player.transform.position.y - ammoSpawn.transform.position.y) / timeToTravel - 0.5f * gravConstant * timeToTravel);
 
 
-            GameObject thrown = Instantiate(ammoStage5, ammoSpawn.transform.position, ammoSpawn.transform.rotation) as GameObject;
+            GameObject thrown = Instantiate(ammoStage5, ammoSpawn.transform.position, ammoSpawn.transform.rotation);
             thrown.GetComponent<Rigidbody2D>().angularVelocity = (targetDirectionRight ? -400 : 400) * Random.value;
             thrown.GetComponent<Rigidbody2D>().velocity = throwVelocity;
 
@@ -192,7 +192,7 @@ public class ThrowSkeletonController : MonoBehaviour
 
             if (!isDead)
             {
-                GameObject deathSfx = Instantiate(deathSound, transform.position, Quaternion.identity) as GameObject;
+                Instantiate(deathSound, transform.position, Quaternion.identity);
                 health = 0;
                 isDead = true;
             }
@@ -251,7 +251,7 @@ public class ThrowSkeletonController : MonoBehaviour
         {
             hurtCooldownTimer = hurtCooldownTime;
             health -= (int)((impactPower - 140) / 9);
-            GameObject impactSound = Instantiate(hitDamageSound, transform.position, Quaternion.identity) as GameObject;
+            GameObject impactSound = Instantiate(hitDamageSound, transform.position, Quaternion.identity);
             impactSound.GetComponent<AudioSource>().volume = Mathf.Clamp(impactPower / 800, 0, 1);
             impactSound.GetComponent<AudioSource>().pitch *= Random.Range(0.9f, 1.1f);
         }

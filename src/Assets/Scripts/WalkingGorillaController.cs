@@ -47,11 +47,11 @@ public class WalkingGorillaController : MonoBehaviour
     void Update()
     {
         if (health <= 0) { health = 0; }
-        healthBar.transform.localScale = new Vector3(Mathf.Max(0, (((float)health) / maxHealth) * 2), 0.15f, 1);
+        healthBar.transform.localScale = new Vector3(Mathf.Max(0, (health / maxHealth) * 2), 0.15f, 1);
         healthSprite.color = health > 0.5 * maxHealth ? new Vector4(Mathf.Min(1, (maxHealth - health) / (maxHealth / 2)), 1, 0, 1) : new Vector4(1, Mathf.Max(0, health / (maxHealth / 2)), 0, 1);
         if (health <= 0 && !deathStarted)
         {
-            GameObject deathSfx = Instantiate(deathSound, transform.position, Quaternion.identity) as GameObject;
+            Instantiate(deathSound, transform.position, Quaternion.identity);
             gorillaSound.SetActive(false);
             dead = true;
             animator.SetBool("Dying", true);
@@ -185,7 +185,7 @@ public class WalkingGorillaController : MonoBehaviour
         {
             hurtCooldownTimer = hurtCooldownTime;
             health -= (int)((impactPower - 170) / 12);
-            GameObject impactSound = Instantiate(hitDamageSound, transform.position, Quaternion.identity) as GameObject;
+            GameObject impactSound = Instantiate(hitDamageSound, transform.position, Quaternion.identity);
             impactSound.GetComponent<AudioSource>().volume = Mathf.Clamp(impactPower / 800, 0, 1);
             impactSound.GetComponent<AudioSource>().pitch *= Random.Range(0.9f, 1.1f);
         }

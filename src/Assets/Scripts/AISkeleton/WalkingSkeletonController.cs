@@ -84,12 +84,12 @@ public class WalkingSkeletonController : MonoBehaviour
 			health = 0;
 		}
 		//Update the healthybattybarbar
-		healthBar.transform.localScale = new Vector3(Mathf.Max(0,(float)health/maxHealth*2),0.15f, 1f);
-		healthSprite.color = health > 0.5f * maxHealth ? new Vector4 (Mathf.Min(1,(maxHealth - health)/(maxHealth/2)), 1, 0, 1) : new Vector4 (1, Mathf.Max(0,(float)health/(maxHealth/2)), 0, 1);
+		healthBar.transform.localScale = new Vector3(Mathf.Max(0,health/maxHealth*2),0.15f, 1f);
+		healthSprite.color = health > 0.5f * maxHealth ? new Vector4 (Mathf.Min(1,(maxHealth - health)/(maxHealth/2)), 1, 0, 1) : new Vector4 (1, Mathf.Max(0,health/(maxHealth/2)), 0, 1);
 		
 		//If the skellie just died
 		if(health<=0&&!deathStarted){
-			GameObject currentExplosion = Instantiate (deathSound, transform.position, Quaternion.identity) as GameObject;
+			Instantiate (deathSound, transform.position, Quaternion.identity);
 			//Die
 			dead = true;
 			//Start the death animationzoration
@@ -157,7 +157,7 @@ public class WalkingSkeletonController : MonoBehaviour
 					//If the skell is inthehitsthepose and the player wasnt already hit
 					if (spriteRenderer.sprite.name == "SkeletonAttack_11" && !hitted) {
 						//Reducealldegreesofdrunkness
-						GameObject.Find("Essentials/Player/Player body").GetComponent<PlayerStatus>().ReduceDrunknessByAmount(Mathf.RoundToInt((float)damagePerHit*UnityEngine.Random.Range(0.8f,1.2f))); 
+						GameObject.Find("Essentials/Player/Player body").GetComponent<PlayerStatus>().ReduceDrunknessByAmount(Mathf.RoundToInt(damagePerHit*UnityEngine.Random.Range(0.8f,1.2f))); 
 						hitted = true;
 					//Else if the skell is leaving the thehitsthespot and the player wasnt already hit
 					} else if (spriteRenderer.sprite.name == "SkeletonAttack_12" && hitted) {
@@ -188,7 +188,7 @@ public class WalkingSkeletonController : MonoBehaviour
 					//And hasnt been given out to all noobs
 					if (spriteRenderer.sprite.name == "SkeletonAttack_11" && !hitted) {
 						//Noobie get punished
-						GameObject.Find("Essentials/Player/Player body").GetComponent<PlayerStatus>().ReduceDrunknessByAmount(Mathf.RoundToInt((float)damagePerHit*UnityEngine.Random.Range(0.8f,1.2f)));
+						GameObject.Find("Essentials/Player/Player body").GetComponent<PlayerStatus>().ReduceDrunknessByAmount(Mathf.RoundToInt(damagePerHit*UnityEngine.Random.Range(0.8f,1.2f)));
 						hitted = true;
 						//Exits endpoint
 					} else if (spriteRenderer.sprite.name == "SkeletonAttack_12" && hitted) {
@@ -256,9 +256,9 @@ public class WalkingSkeletonController : MonoBehaviour
 			health -=(int)((force - 180f) / 9f);
 
 			//Clone sound object and set its volume and pitch
-			GameObject currentExplosion = Instantiate (hitDamageSound, transform.position, Quaternion.identity) as GameObject;
-			currentExplosion.GetComponent<AudioSource> ().volume = Mathf.Clamp ((float)force / 800f, 0f, 1f);
-			currentExplosion.GetComponent<AudioSource> ().pitch *= Random.Range (0.9f, 1.1f);
+			GameObject impactSound = Instantiate (hitDamageSound, transform.position, Quaternion.identity);
+			impactSound.GetComponent<AudioSource> ().volume = Mathf.Clamp (force / 800f, 0f, 1f);
+			impactSound.GetComponent<AudioSource> ().pitch *= Random.Range (0.9f, 1.1f);
 		}
 	}
 

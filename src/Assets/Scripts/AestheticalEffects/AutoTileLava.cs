@@ -7,7 +7,7 @@ public class AutoTileLava : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		scale = 2.5f * gameObject.transform.lossyScale.y;
-		textuuri = ((Renderer)gameObject.GetComponent<MeshRenderer>()).materials[0];
+		textuuri = gameObject.GetComponent<MeshRenderer>().materials[0];
 		textuuri.SetTextureScale("_MainTex", new Vector2((gameObject.transform.lossyScale.x)/scale, 1));
 	}
 	

@@ -6,7 +6,7 @@ public class AutoTileTextures : MonoBehaviour {
 	public float scale;
 	// Use this for initialization
 	void Start () {
-		textuuri = ((Renderer)gameObject.GetComponent<MeshRenderer>()).materials[0];
+		textuuri = gameObject.GetComponent<MeshRenderer>().materials[0];
 		textuuri.SetTextureScale("_MainTex", new Vector2(gameObject.transform.lossyScale.x * scale, gameObject.transform.lossyScale.y* scale));
 		textuuri.SetTextureOffset("_MainTex", new Vector2(gameObject.transform.position.x*scale - gameObject.transform.lossyScale.x/2*scale, gameObject.transform.position.y * scale - gameObject.transform.lossyScale.y / 2 * scale));
 	

@@ -19,9 +19,9 @@ public class DetectGround : MonoBehaviour
 	void Update () {
 
 		// Cast left foot ray
-		leftFootOnGround =  (bool) Physics2D.Raycast(transform.position - footDistance * transform.right,-transform.up,rayDistance,(int)groundLayers);
+		leftFootOnGround =  Physics2D.Raycast(transform.position - footDistance * transform.right,-transform.up,rayDistance,groundLayers);
 		// Cast right foot ray
-		rightFootOnGround =  (bool) Physics2D.Raycast(transform.position + footDistance * transform.right,-transform.up,rayDistance,(int)groundLayers);
+		rightFootOnGround =  Physics2D.Raycast(transform.position + footDistance * transform.right,-transform.up,rayDistance,groundLayers);
 		
 		
 		// Visualize the foot rays in the editor

@@ -41,7 +41,7 @@ public class GrapplingHookV2 : MonoBehaviour
         dummyHook = GameObject.Find("Essentials/Player/Player body/Hand/DummyHook");
         colliderLayer = string.Empty;
         dirUnitVector = new Vector3(1, 0, 0);
-        immersiveHookStartAnchor = Instantiate(ropeAnchorPrefab, transform.position, Quaternion.Euler(1, 1, hand.transform.eulerAngles.z)) as GameObject;
+        immersiveHookStartAnchor = Instantiate(ropeAnchorPrefab, transform.position, Quaternion.Euler(1, 1, hand.transform.eulerAngles.z));
         immersiveHookStartAnchor.GetComponent<SpriteRenderer>().enabled = true;
         immersiveHookStartAnchor.GetComponent<CircleCollider2D>().enabled = false;
         Destroy(immersiveHookStartAnchor.GetComponent<SpringJoint2D>());
@@ -157,7 +157,7 @@ public class GrapplingHookV2 : MonoBehaviour
                 hookingSoundPlayed = false;
 
                 // We instantiate the first anchor on the position of the hookable object
-                GameObject ropeAnchor = Instantiate(ropeAnchorPrefab, hit.point, Quaternion.Euler(1, 1, hand.transform.eulerAngles.z)) as GameObject;
+                GameObject ropeAnchor = Instantiate(ropeAnchorPrefab, hit.point, Quaternion.Euler(1, 1, hand.transform.eulerAngles.z));
                 ropeAnchor.GetComponent<SpriteRenderer>().enabled = true;
 
                 // We animate the first rope
@@ -222,7 +222,7 @@ public class GrapplingHookV2 : MonoBehaviour
                 hookingSoundPlayed = false;
 
                 // Instantiate the first anchor on the point of the hookable object 
-                GameObject ropeAnchor = Instantiate(ropeAnchorPrefab, hit.point, Quaternion.Euler(1, 1, hand.transform.eulerAngles.z)) as GameObject;
+                GameObject ropeAnchor = Instantiate(ropeAnchorPrefab, hit.point, Quaternion.Euler(1, 1, hand.transform.eulerAngles.z));
                 ropeAnchor.GetComponent<SpriteRenderer>().enabled = true;
                 Destroy(ropeAnchor.GetComponent<SpringJoint2D>());
                 Destroy(ropeAnchor.GetComponent<Rigidbody2D>());
@@ -296,7 +296,7 @@ public class GrapplingHookV2 : MonoBehaviour
                     LayerMask.LayerToName(hit.collider.gameObject.layer) == "NotHookable" || LayerMask.LayerToName(hit.collider.gameObject.layer) == "HookableDraggable")
                 {
                     // Instantiate the anchor
-                    GameObject ropeAnchor = Instantiate(ropeAnchorPrefab, hit.point, hit.collider.gameObject.transform.rotation) as GameObject;
+                    GameObject ropeAnchor = Instantiate(ropeAnchorPrefab, hit.point, hit.collider.gameObject.transform.rotation);
                     ropeAnchor.GetComponent<Rigidbody2D>().isKinematic = true;                                                          // Hard braking
 
                     // Animate the joint
