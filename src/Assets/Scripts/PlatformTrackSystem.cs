@@ -10,8 +10,8 @@ public class PlatformTrackSystem : MonoBehaviour {
 
 	public GameObject wheel1, wheel2, shaft;
 
-	private float startOjbOffset = 0.36f;
-	private float endOjbOffset = 0.6f;
+	private float startObjOffset = 0.36f;
+	private float endObjOffset = 0.6f;
 	private float startPosOffset = -0.21f;
 	private float endPosOffset = -0.21f;
 
@@ -43,8 +43,8 @@ public class PlatformTrackSystem : MonoBehaviour {
 		leftOverLength = platformTracks.transform.localScale.x % scaleY;
 
 		// Placement of objects
-		startObj.transform.position = platformTracks.transform.position - platformTracks.transform.right * (startOjbOffset +(platformTracks.transform.lossyScale.x / 2));
-		endObj.transform.position = platformTracks.transform.position + platformTracks.transform.right * (endOjbOffset - (platformTracks.transform.lossyScale.x / 2 - howManyParts));
+		startObj.transform.position = platformTracks.transform.position - platformTracks.transform.right * (startObjOffset +(platformTracks.transform.lossyScale.x / 2));
+		endObj.transform.position = platformTracks.transform.position + platformTracks.transform.right * (endObjOffset - (platformTracks.transform.lossyScale.x / 2 - howManyParts));
 		startObj.transform.position += new Vector3(0, 0, 0.01f);
 		endObj.transform.position += new Vector3(0, 0, 0.01f);
 

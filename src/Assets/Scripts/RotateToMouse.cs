@@ -31,13 +31,13 @@ public class RotateToMouse : MonoBehaviour
         if(mouseLookAngle < (Mathf.PI / 2f) && mouseLookAngle > -(Mathf.PI / 2f))
         {
             head.transform.localScale = new Vector3(1f, 1f, 1f);
-            headTargetRotation = (mouseLookAngle * 180f / Mathf.PI) / 3f;
+            headTargetRotation = (mouseLookAngle * Mathf.Rad2Deg) / 3f;
             neck.connectedAnchor = new Vector2(0.03f, -0.43f);
         }
         else
         {
             head.transform.localScale = new Vector3(-1f, 1f, 1f);
-            float eulerMouseLookAngle = (mouseLookAngle * 180f / Mathf.PI) - 180f;
+            float eulerMouseLookAngle = (mouseLookAngle * Mathf.Rad2Deg) - 180f;
             headTargetRotation = (eulerMouseLookAngle > -180f ? eulerMouseLookAngle : eulerMouseLookAngle + 360f) / 3f;
             neck.connectedAnchor = new Vector2(-0.03f, -0.43f);
         }

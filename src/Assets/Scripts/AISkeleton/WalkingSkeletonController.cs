@@ -106,16 +106,16 @@ public class WalkingSkeletonController : MonoBehaviour
 		if (dead) {
 			
 			//Make the collider smallerererer
-			Vector2 x = collider.size;
-			Vector2 y = collider.offset;
-			x.x = Mathf.Lerp (collider.size.x, 4.08f, 4 * Time.deltaTime);
-			x.y = Mathf.Lerp (collider.size.y, 0.52f, 4 * Time.deltaTime);
+			Vector2 currentColliderSize = collider.size;
+			Vector2 currentColliderOffset = collider.offset;
+			currentColliderSize.x = Mathf.Lerp (collider.size.x, 4.08f, 4 * Time.deltaTime);
+			currentColliderSize.y = Mathf.Lerp (collider.size.y, 0.52f, 4 * Time.deltaTime);
 
-			y.x = Mathf.Lerp (collider.offset.x, -0.56f, 4 * Time.deltaTime);
-			y.y = Mathf.Lerp (collider.offset.y, -1.71f, 4 * Time.deltaTime);
+			currentColliderOffset.x = Mathf.Lerp (collider.offset.x, -0.56f, 4 * Time.deltaTime);
+			currentColliderOffset.y = Mathf.Lerp (collider.offset.y, -1.71f, 4 * Time.deltaTime);
 
-			collider.size = x;
-			collider.offset = y;
+			collider.size = currentColliderSize;
+			collider.offset = currentColliderOffset;
 			GetComponent<CircleCollider2D> ().enabled = false;
 
 

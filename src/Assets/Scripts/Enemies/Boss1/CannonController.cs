@@ -23,10 +23,10 @@ public class CannonController : MonoBehaviour {
 		if(canShoot && shootTimer < 0)
 		{
 			Instantiate(cannonShootSmokeParticles, cannonBallSpawn.position,Quaternion.Euler(cannonBallSpawn.eulerAngles.x + 355,cannonBallSpawn.eulerAngles.y + 270,0));
-			GameObject temp = Instantiate(cannonBallPrefab, cannonBallSpawn.position-new Vector3(-0.5f,0,0), cannonBallSpawn.rotation);
-			temp.GetComponent<Rigidbody2D>().gravityScale = 0.3f;
+			GameObject cannonBall = Instantiate(cannonBallPrefab, cannonBallSpawn.position-new Vector3(-0.5f,0,0), cannonBallSpawn.rotation);
+			cannonBall.GetComponent<Rigidbody2D>().gravityScale = 0.3f;
 			cannonSound.GetComponent<AudioSource>().Play();
-			temp.GetComponent<Rigidbody2D>().AddForce((-Vector3.right + 0.06f * Vector3.up)* cannonBallForce * Time.fixedDeltaTime);
+			cannonBall.GetComponent<Rigidbody2D>().AddForce((-Vector3.right + 0.06f * Vector3.up)* cannonBallForce * Time.fixedDeltaTime);
 			shootTimer = Random.Range(0.9f,1.1f)*repeatShootRate;
 		}
 		
